@@ -291,7 +291,7 @@ public class BattleWindow : GenericWindow // Attached to: Window Battle -> Butto
 
 	private static void UpdatePlayerStats()
 	{
-		((StatsWindow)manager.GetWindow((int)WindowsState.Stats)).UpdateStats();
+		((StatsWindow)manager.GetWindow((int)Windows.StatsWindow - 1)).UpdateStats();
 	}
 
 	private void UpdateMonsterLabel(bool boss)
@@ -540,7 +540,7 @@ public class BattleWindow : GenericWindow // Attached to: Window Battle -> Butto
 		{
 			// Monsters scale with the team level. ResetHealth runs afterwards so they start each
 			// fight at full health.
-			monster.IncreaseLevel(Data.Level, _monsterPercent);
+			monster.IncreaseLevel(Data.Level, _monsterPercent, false);
 			monster.ResetHealth();
 		}
 

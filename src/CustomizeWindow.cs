@@ -59,7 +59,7 @@ public class CustomizeWindow : GenericWindow
         {
             _time += Time.deltaTime;
             if (_time < 1) GameFcts.Transition(false);
-            else OnNextWindow((int)WindowsState.CityNav);
+            else OnNextWindow((int)Windows.StartWindow - 1);
         }
         else GameFcts.Transition(true);
     }

@@ -69,7 +69,7 @@ public class GameOverWindow : GenericWindow // Attached :: Canvas -> Windows -> 
 		{
 			_time += Time.deltaTime;
 			if (_time < 1) GameFcts.Transition(false);
-			else OnNextWindow(_onRetry ? (int)WindowsState.BattleNav : (int)WindowsState.CityNav);
+			else OnNextWindow(_onRetry ? (int)Windows.GameWindow - 1 : (int)Windows.StartWindow - 1);
 		}
 		else GameFcts.Transition(true);
 	}

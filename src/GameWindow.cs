@@ -272,7 +272,7 @@ using UnityEngine.UI;
         }
 
         // Opened after the team exists so UpdateStats shows the new members.
-        _statsWindow = windowManager.Open((int)WindowNames.Stats) as StatsWindow;
+        _statsWindow = windowManager.Open((int)Windows.StatsWindow - 1) as StatsWindow;
  
         if (_statsWindow != null)
 	        _statsWindow.UpdateStats();
@@ -337,7 +337,7 @@ using UnityEngine.UI;
     // Return to the Level Window which trigger the map, the battle, etc
     public void StartLevel()
     {
-        _levelWindow = windowManager.Open((int)WindowNames.Level) as LevelWindow;
+        _levelWindow = windowManager.Open((int)Windows.LevelWindow - 1) as LevelWindow;
     }
 
 
@@ -355,7 +355,7 @@ using UnityEngine.UI;
     // Call the map script from a prefab in the windows folder
     public void StartMap()
     {
-        _mapWindow = windowManager.Open((int)WindowNames.Map) as MapWindow;
+        _mapWindow = windowManager.Open((int)Windows.MapWindow - 1) as MapWindow;
     }
 
 
@@ -373,7 +373,7 @@ using UnityEngine.UI;
     // Call the treasure script from a prefab in the windows folder
     public void StartTreasure()
     {
-        _treasureWindow = windowManager.Open((int)WindowNames.Treasure) as TreasureWindow; // From WindowManager script
+        _treasureWindow = windowManager.Open((int)Windows.TreasureWindow - 1) as TreasureWindow; // From WindowManager script
         _treasureWindow.treasureOverCallBack += TreasureOver; // CallBack
         _treasureWindow.StartTreasure();
     }
@@ -393,7 +393,7 @@ using UnityEngine.UI;
     // Call the trap script from a prefab in the windows folder
     public void StartTrap()
     {
-        _trapWindow = windowManager.Open((int)WindowNames.Trap) as TrapWindow;
+        _trapWindow = windowManager.Open((int)Windows.TrapWindow - 1) as TrapWindow;
         _trapWindow.trapOverCallBack += TrapOver;
         _trapWindow.StartTrap();
     }
@@ -413,7 +413,7 @@ using UnityEngine.UI;
     // Call the inn script from a prefab in the windows folder
     public void StartInn()
     {
-        _innWindow = windowManager.Open((int)WindowNames.Inn) as InnWindow; // From WindowManager script
+        _innWindow = windowManager.Open((int)Windows.InnWindow - 1) as InnWindow; // From WindowManager script
         _innWindow.innOverCallBack += InnOver; // CallBack
         _innWindow.StartInn();
     }
@@ -475,7 +475,7 @@ using UnityEngine.UI;
             }
         }        
 
-        _battleWindow = windowManager.Open((int)WindowNames.Battle) as BattleWindow; // From WindowManager script
+        _battleWindow = windowManager.Open((int)Windows.BattleWindow - 1) as BattleWindow; // From WindowManager script
 		_battleWindow.battleOverCallBack += BattleOver; // CallBack
 		_battleWindow.StartBattle(boss);
 	}
@@ -500,7 +500,7 @@ using UnityEngine.UI;
 
 		// After a defeat, the next Update relaunches: it reloads Data and rebuilds the team.
 		_trigger = true;
-        OnNextWindow((int)WindowNames.Save);
+        OnNextWindow((int)Windows.GameOverWindow - 1);
 	}
 
 
@@ -531,7 +531,7 @@ using UnityEngine.UI;
         if (playerWin) return;
 
         _trigger = true;
-        OnNextWindow((int)WindowNames.Save);
+        OnNextWindow((int)Windows.GameOverWindow - 1);
     }
 
 

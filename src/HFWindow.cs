@@ -102,7 +102,7 @@ public class HFWindow : GenericWindow
             }
             else
             {
-                OnNextWindow((int)WindowNames.Menu);
+                OnNextWindow((int)Windows.StartWindow - 1);
             }
         }
         else

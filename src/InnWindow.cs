@@ -250,7 +250,7 @@ public class InnWindow : GenericWindow
     // Display a message at the bottom of the Inn window.
     static private void DisplayMessage(string text)
 	{
-        MessageWindow messageWindow = manager.Open((int)WindowNames.Message) as MessageWindow;
+        MessageWindow messageWindow = manager.Open((int)Windows.MessageWindow - 1) as MessageWindow;
 		if(messageWindow!=null)
 			messageWindow.text = text;
 	}
@@ -261,7 +261,7 @@ public class InnWindow : GenericWindow
     // Update the stats UI in the StatsWindow script.
     static private void UpdatePlayerStats()
     {
-        StatsWindow statsWindow = (StatsWindow)manager.GetWindow((int)WindowNames.Stats);
+        StatsWindow statsWindow = (StatsWindow)manager.GetWindow((int)Windows.StatsWindow - 1);
         statsWindow.UpdateStats();
     }
 
@@ -341,7 +341,7 @@ public class InnWindow : GenericWindow
 			player.ResetHealth();
 		}   
 
-		StatsWindow statsWindow = (StatsWindow)manager.GetWindow((int)WindowNames.Stats);
+		StatsWindow statsWindow = (StatsWindow)manager.GetWindow((int)Windows.StatsWindow - 1);
 		statsWindow.UpdateStats();
         if ((int)_chooseIndex == 0)
         {

@@ -33,6 +33,7 @@ public class Surrender : MonoBehaviour
     {
         // Closes the confirmation coil, then deals 9999 damage to each team actor.
         SurrenderCoil.SetActive(false);
+        Data.Surrender = true;
         foreach (Actor a in Data.Team) 
         {
             a.DecreaseHealth(9999);

@@ -1,0 +1,7 @@
+/// <summary>
+/// Slots of Data.TutorialPassed.
+/// </summary>
+public enum Tutorial
+{
+    BattleTutorial
+}
