@@ -133,9 +133,14 @@ public class GameScene
         if (button != null)
         {
             Image image = t.GetComponent<Image>();
-            lines.Add($"button \"{t.name}\" {(button.enabled && button.interactable ? "clickable" : "off")}" + (image?.sprite != null ? $" sprite={image.sprite.name}" : "") + (image != null && !image.color.Equals(Color.white) ? $" color={image.color}" : ""));
+            lines.Add($"button \"{t.name}\" {(button.enabled && button.interactable ? "clickable" : "off")}" + (image?.sprite != null ? $" sprite={image.sprite.name}" : "")
+                + (image != null && !image.color.Equals(Color.white) ? $" color={image.color}" : "") + (t.GetComponent<Card>()?.cardClicked == true ? " raised" : ""));
         }
-        else if (text != null && text.enabled && text.text.Length > 0)
+        else if (t.GetComponent<AnimatedEffect>() != null)
+            lines.Add("effect " + t.name);
+        else if (t.GetComponent<Coil>() != null && t.GetComponent<Image>().enabled)
+            lines.Add("skills overlay shown");
+        else if (text != null && text.enabled && text.text.Length > 0 && Math.Abs(t.position.y) <= 100)
             lines.Add($"{t.name}: {Plain(text.text).Replace("\n", " | ")}");
         foreach (Transform child in t) Describe(child, lines);
     }
@@ -211,7 +216,7 @@ public class GameScene
         Make("EventSystem").AddComponent<EventSystem>();
         Audio = Make("AudioManager").AddComponent<AudioManager>();
         Audio.sounds = Music.Concat(new[] { "FootStep_In", "FootStep_Out", "Card_On", "Card_Off", "Event_Slide", "Event_Choice", "Menu_Enter", "Menu_Return" })
-            .Select(n => new Sound { name = n, clip = new AudioClip { name = n }, loop = Music.Contains(n) }).ToArray();
+            .Select(n => new Sound { name = n, clip = new AudioClip { name = n, length = 1f }, loop = Music.Contains(n) }).ToArray();
 
         Canvas = Make("Canvas");
         ((RectTransform)Canvas.transform).sizeDelta = new Vector2(240, 135);

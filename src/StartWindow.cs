@@ -88,6 +88,8 @@ public class StartWindow : GenericWindow {
 
         // Checked on every open so the button label matches whether a save file exists.
         Data.SaveFound = File.Exists(Application.persistentDataPath + "/savedGames.gd");
+        // The menu shows the saved run: its level, gold and unlocks.
+        if (Data.SaveFound) SaveLoad.Load();
 
         foreach (Button button in StartWindowButtons)
         {

@@ -89,6 +89,7 @@ namespace UnityEngine
 
     public class AudioClip : Object
     {
+        public float length { get; set; }
     }
 
     public class AudioSource : Behaviour
@@ -97,11 +98,21 @@ namespace UnityEngine
         public float volume { get; set; } = 1f;
         public bool loop { get; set; }
         public bool mute { get; set; }
-        public bool isPlaying { get; private set; }
+        private bool _playing;
+        private float _start;
 
-        public void Play() { isPlaying = true; }
+        /// <summary>
+        /// A sound that does not loop plays for its clip's length in game time.
+        /// </summary>
+        public bool isPlaying { get { return _playing && (loop || clip == null || Time.time - _start < clip.length); } }
 
-        public void Stop() { isPlaying = false; }
+        public void Play()
+        {
+            _playing = true;
+            _start = Time.time;
+        }
+
+        public void Stop() { _playing = false; }
     }
 
     [AttributeUsage(AttributeTargets.Field)]
