@@ -130,18 +130,21 @@ public class GameScene
         if (!t.gameObject.activeSelf) return;
         Button button = t.GetComponent<Button>();
         Text text = t.GetComponent<Text>();
+        Image image = t.GetComponent<Image>();
+        Slider slider = t.GetComponent<Slider>();
+        string look = (image?.sprite != null ? $" sprite={image.sprite.name}" : "") + (image != null && !image.color.Equals(Color.white) ? $" color={image.color}" : "");
         if (button != null)
-        {
-            Image image = t.GetComponent<Image>();
-            lines.Add($"button \"{t.name}\" {(button.enabled && button.interactable ? "clickable" : "off")}" + (image?.sprite != null ? $" sprite={image.sprite.name}" : "")
-                + (image != null && !image.color.Equals(Color.white) ? $" color={image.color}" : "") + (t.GetComponent<Card>()?.cardClicked == true ? " raised" : ""));
-        }
-        else if (t.GetComponent<AnimatedEffect>() != null)
-            lines.Add("effect " + t.name);
-        else if (t.GetComponent<Coil>() != null && t.GetComponent<Image>().enabled)
-            lines.Add("skills overlay shown");
+            lines.Add($"button \"{t.name}\" {(button.enabled && button.interactable ? "clickable" : "off")}{look}" + (t.GetComponent<Card>()?.cardClicked == true ? " raised" : ""));
         else if (text != null && text.enabled && text.text.Length > 0 && Math.Abs(t.position.y) <= 100)
             lines.Add($"{t.name}: {Plain(text.text).Replace("\n", " | ")}");
+        else if (image != null && image.enabled)
+            lines.Add($"image \"{t.name}\"{look}");
+        else if (t.GetComponent<InputField>() is InputField field)
+            lines.Add($"input \"{t.name}\": {field.text}");
+        else if (slider != null)
+            lines.Add($"slider \"{t.name}\" {slider.value:0.00}");
+        else if (t.GetComponent<AnimatedEffect>() != null)
+            lines.Add("effect " + t.name);
         foreach (Transform child in t) Describe(child, lines);
     }
 
@@ -348,9 +351,9 @@ public class GameScene
         foreach (string name in names)
         {
             GameObject row = Make(name, window.gameObject);
-            sprites.Add(MakeImage("Sprite", row));
-            scores.Add(MakeText("Score", row));
-            progresses.Add(Make("Progress", row).AddComponent<Slider>());
+            sprites.Add(MakeImage(name + " sprite", row));
+            scores.Add(MakeText(name + " slain", row));
+            progresses.Add(Make(name + " bar", row).AddComponent<Slider>());
         }
         Set(window, "Scores", scores.ToArray());
         Set(window, "Progresses", progresses.ToArray());
@@ -568,6 +571,7 @@ public class GameScene
         manager.TutorialGameObject = Make("TutorialPanel", tutorial, 0, 200);
         manager.TutorialText = MakeText("TutorialText", manager.TutorialGameObject);
         manager.CardTutorialCoil = MakeImage("CardTutorialCoil", tutorial, true).gameObject;
+        manager.CardTutorialCoil.SetActive(false);
         GameObject Phases(string name, int count)
         {
             GameObject t = Make(name, tutorial);

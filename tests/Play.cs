@@ -56,3 +56,52 @@ public static class Play
         return GameScene.Find(name).GetComponent<UnityEngine.UI.Text>().text;
     }
 }
+
+public static class Run
+{
+    /// <summary>
+    /// New Game, the card and level tutorials walked with Next, and the first and third event
+    /// cards swapped, as the tutorial's pointer asks.
+    /// </summary>
+    public static GameScene Tutorial(string saveFolder = null, int seed = 1)
+    {
+        GameScene game = Play.Start(saveFolder, seed);
+        game.Click("New Game");
+        game.Wait(3);
+        for (int i = 0; i < 8; i++) game.Click("NextButton");
+        game.Click("Hand[0]");
+        game.Click("Hand[2]");
+        game.Wait(0.5f);
+        return game;
+    }
+
+    /// <summary>
+    /// Plays as a user would until the condition holds: Next on any tutorial, the heroes' action
+    /// buttons in a battle, the free bed at the inn, the chest of a mystery.
+    /// </summary>
+    public static bool Until(GameScene game, Func<bool> done, float seconds = 600)
+    {
+        for (float t = 0; t < seconds; t += 0.5f)
+        {
+            foreach (string button in new[] { "NextButton", "Action_0", "Action_1", "Action_2", "Straw", "Chest" })
+            {
+                if (done()) return true;
+                if (game.Click(button)) break;
+            }
+            game.Wait(0.5f);
+        }
+        return done();
+    }
+
+    // Walks a tutorial that is showing, or about to show, to its end.
+    public static void Next(GameScene game)
+    {
+        game.Wait(0.5f);
+        while (game.Click("NextButton")) { }
+    }
+
+    public static bool Open(GameScene game, Windows window)
+    {
+        return game.Manager.windows[(int)window - 1].gameObject.activeSelf;
+    }
+}
