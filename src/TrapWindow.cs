@@ -94,6 +94,8 @@ public class TrapWindow : GenericWindow
         GameFcts.CheckBoolArray(Data.Team, out _allPlayersDead);
         if (GameFcts.AreAllTrue(_allPlayersDead))
         {
+            // The run ends here, so its score is written as a lost battle writes it.
+            Data.LastScore = $"LVL {Data.Level} : " + string.Join(" / ", System.Array.ConvertAll(Data.Team, t => $"<color=#{ColorUtility.ToHtmlStringRGB(t.color)}>{t.name}</color>"));
             GameObject.Find("SpeedButton").GetComponent<Speed>().ResetSpeedButton();
         }
 

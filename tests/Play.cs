@@ -51,6 +51,11 @@ public static class Play
         return game.Manager.windows.Where(w => w.gameObject.activeSelf).ToArray();
     }
 
+    public static T Find<T>(string name)
+    {
+        return GameScene.Find(name).GetComponent<T>();
+    }
+
     public static string Text(string name)
     {
         return GameScene.Find(name).GetComponent<UnityEngine.UI.Text>().text;
@@ -91,6 +96,26 @@ public static class Run
             game.Wait(0.5f);
         }
         return done();
+    }
+
+    private static byte[] _finishedTutorial;
+
+    /// <summary>
+    /// The menu after a restart, with the save of a run whose tutorial level is finished.
+    /// </summary>
+    public static GameScene Menu(out string saveFolder, string formUrl = null)
+    {
+        saveFolder = Play.NewSaveFolder();
+        string file = Path.Combine(saveFolder, "savedGames.gd");
+        if (_finishedTutorial == null)
+        {
+            GameScene game = Tutorial(saveFolder);
+            game.Click("Launch");
+            Assert.True(Until(game, () => Data.Level == 2));
+            _finishedTutorial = File.ReadAllBytes(file);
+        }
+        File.WriteAllBytes(file, _finishedTutorial);
+        return Play.Start(saveFolder, formUrl: formUrl);
     }
 
     // Walks a tutorial that is showing, or about to show, to its end.

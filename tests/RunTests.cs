@@ -84,13 +84,26 @@ public class RunTests
         game.Click("Launch");
         Assert.True(Run.Until(game, () => Data.TutorialIndex[3]));
         Run.Next(game);
+        Actor bat = Data.Monsters[0];
+        bat.health = bat.maxHealth = 10000;
         int levels = Data.Team.Sum(h => h.level);
+        Data.Team[2].health = 0;
+        game.Step();
+        Assert.False(game.Click("YOU_DIED"));
+        Assert.Equal(Color.black, Play.Find<Image>("YOU_DIED").color);
         Play.Messages.Clear();
         Assert.True(game.Click("Action_1"));
         Assert.Equal(1, Data.INDEXATTACK);
-        Assert.False(GameScene.Find("Action_1").GetComponent<Button>().enabled);
-        game.Wait(6);
+        Assert.False(Play.Find<Button>("Action_1").enabled);
+        game.Wait(7);
         Assert.Contains(Play.Messages, m => m.StartsWith("Mage used"));
+        Assert.False(game.Click("Action_1"));
+        Assert.True(game.Click("Action_0"));
+        game.Wait(10);
+        Assert.Contains(Play.Messages, m => m.StartsWith("Warrior used"));
+        Assert.Contains(Play.Messages, m => m.StartsWith("Vampire Bat used"));
+        Assert.True(Play.Find<Button>("Action_1").enabled && Play.Find<Button>("Action_0").interactable);
+        bat.health = 1;
         Assert.True(Run.Until(game, () => !Run.Open(game, Windows.BattleWindow)));
         Assert.Equal(1, Data.MonstersSlained[1]);
         Assert.Equal(levels + 1, Data.Team.Sum(h => h.level));
@@ -191,6 +204,9 @@ public class RunTests
         Assert.All(Data.Team, h => Assert.False(h.alive));
         Assert.True(Run.Open(game, Windows.GameOverWindow));
         Assert.Contains(Play.Messages, m => m.StartsWith("Your companions have lost "));
+        game.Wait(6);
+        Assert.StartsWith("LVL 2 : ", GameScene.Plain(Play.Text("lastRunScore")));
+        Assert.True(GameScene.Find("Retry").GetComponent<Button>().interactable);
     }
 
     [Fact]

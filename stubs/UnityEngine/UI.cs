@@ -54,13 +54,14 @@ namespace UnityEngine.UI
 
         /// <summary>
         /// The start's click: only an active, enabled, interactable button takes it; the clicked
-        /// object becomes the event system's selected one first.
+        /// object becomes the event system's selected one first. A handler's exception is logged.
         /// </summary>
         public bool Click()
         {
             if (!gameObject.activeInHierarchy || !enabled || !interactable) return false;
             if (EventSystem.current != null) EventSystem.current.currentSelectedGameObject = gameObject;
-            onClick.Invoke();
+            try { onClick.Invoke(); }
+            catch (Exception e) { Debug.LogError(e); }
             return true;
         }
     }
