@@ -13,20 +13,19 @@ public class ActionButton : MonoBehaviour
         _defaultName = name;
     }
 
-    // Chooses the hero who acts this turn; the card stays used until the turn resets.
+    // Chooses the hero who acts this turn; the card looks used until the turn resets. A dead
+    // hero's click plays the turn without a spell.
     public void OnActionClicked()
     {
         Data.INDEXATTACK = transform.GetSiblingIndex();
         Data.AnyActionClicked = true;
         GetComponent<Image>().color = Color.gray;
-        GetComponent<Button>().enabled = false;
     }
 
     public void ResetActionButton()
     {
         name = _defaultName;
         GetComponent<Image>().color = Color.white;
-        GetComponent<Button>().enabled = true;
     }
 
     // BattleWindow.ResetTurn keeps buttons named YOU_DIED as they are.
@@ -34,6 +33,5 @@ public class ActionButton : MonoBehaviour
     {
         name = "YOU_DIED";
         GetComponent<Image>().color = Color.black;
-        GetComponent<Button>().enabled = false;
     }
 }

@@ -22,8 +22,6 @@ namespace UnityEngine
         public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }
 
         public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
-
-        public override string ToString() { return $"({x:0.00}, {y:0.00})"; }
     }
 
     public struct Vector3
@@ -53,8 +51,6 @@ namespace UnityEngine
         public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
 
         public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
-
-        public override string ToString() { return $"({x:0.00}, {y:0.00}, {z:0.00})"; }
     }
 
     public struct Quaternion

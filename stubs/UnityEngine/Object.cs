@@ -26,8 +26,6 @@ namespace UnityEngine
 
         public static implicit operator bool(Object o) { return o != null; }
 
-        public override string ToString() { return name; }
-
         public static T Instantiate<T>(T original) where T : Object { return (T)Clone(original, null, null); }
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
@@ -129,8 +127,6 @@ namespace UnityEngine
     {
         internal readonly List<Component> components = new List<Component>();
         internal bool active = true;
-
-        public GameObject() : this("New Game Object") { }
 
         public GameObject(string name)
         {

@@ -23,8 +23,6 @@ namespace UnityEngine
         public static bool Started { get; private set; }
         public static int Frame { get; private set; }
 
-        public static IEnumerable<GameObject> Roots { get { return roots.ToList(); } }
-
         /// <summary>
         /// Takes an object out of the scene: a prefab or an asset, seen only through its copies.
         /// </summary>
