@@ -121,6 +121,7 @@ public class GameScene
             sb.AppendLine("[" + panel.name + "]");
             foreach (string line in lines) sb.AppendLine("  " + line);
         }
+        sb.AppendLine($"time scale: {Time.timeScale}");
         sb.AppendLine("sounds: " + string.Join(", ", Audio.sounds.Where(s => s.source.isPlaying).Select(s => s.name + (s.source.mute ? " (muted)" : ""))));
         return sb.ToString();
     }
@@ -140,7 +141,7 @@ public class GameScene
         else if (image != null && image.enabled)
             lines.Add($"image \"{t.name}\"{look}");
         else if (t.GetComponent<InputField>() is InputField field)
-            lines.Add($"input \"{t.name}\": {field.text}");
+            lines.Add($"input \"{t.name}\" at y {t.position.y:0}: {field.text}");
         else if (slider != null)
             lines.Add($"slider \"{t.name}\" {slider.value:0.00}");
         else if (t.GetComponent<AnimatedEffect>() != null)
