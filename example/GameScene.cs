@@ -205,11 +205,6 @@ public class GameScene
         return go.AddComponent<T>();
     }
 
-    private static T Asset<T>(T asset) where T : UnityEngine.Object
-    {
-        return Scene.MakeAsset(asset);
-    }
-
     private void BuildScene(GameSettings settings)
     {
         RegisterResources();
@@ -385,7 +380,7 @@ public class GameScene
             prefab.AddComponent<Image>().sprite = Art(name);
             Button button = prefab.AddComponent<Button>();
             button.onClick.AddListener(prefab.AddComponent<EventButton>().OnEventClicked);
-            return Asset(prefab);
+            return Scene.MakeAsset(prefab);
         }).ToArray());
         MakeButton("Launch", window.gameObject, window.Launch);
         return window;
@@ -429,7 +424,7 @@ public class GameScene
         MakeImage("Attacked", monster);
         MakeImage("DoT", monster);
         MakeImage("HoT", monster);
-        window.monsterPrefab = Asset(monster);
+        window.monsterPrefab = Scene.MakeAsset(monster);
         return window;
     }
 

@@ -10,8 +10,6 @@ using Xunit;
 /// </summary>
 public class RunTests
 {
-    private static Actor[] Heroes(GameScene game) { return game.Canvas.GetComponent<Templates>().playerTemplate; }
-
     [Fact]
     public void TutorialsWalkTheirPhasesAndTheBattleTutorialIsMarkedPassed()
     {

@@ -76,14 +76,6 @@ namespace UnityEngine
             Input.EndFrame();
         }
 
-        /// <summary>
-        /// Steps the frames of that many seconds of the player's time.
-        /// </summary>
-        public static void Run(float seconds)
-        {
-            for (int i = (int)Math.Round(seconds / FrameTime); i > 0; i--) Step();
-        }
-
         private static bool Live(MonoBehaviour mb) { return !mb.destroyed && mb.enabled && mb.gameObject.activeInHierarchy; }
 
         private static void Collect(GameObject go, List<MonoBehaviour> into)
