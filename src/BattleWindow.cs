@@ -140,7 +140,12 @@ public class BattleWindow : GenericWindow // Attached to: Window Battle -> Butto
 		foreach (Actor player in Data.Team) player.attacked = false;
 
 		//Reinitialise monster slot for a new fight
-		foreach (Transform monster in GameObject.Find("Monsters").transform) Destroy(monster.gameObject);
+		foreach (Transform monster in GameObject.Find("Monsters").transform)
+		{
+			// Each monster's own material goes with it.
+			Destroy(monster.Find("Image").GetComponent<Image>().material);
+			Destroy(monster.gameObject);
+		}
 
 		InitializeMonster(boss ? Data.Boss : Data.Monsters);
 

@@ -42,6 +42,8 @@ public class InnWindow : GenericWindow
     private bool _onceTrigger;
     // A bool so the sound event triggers at the right time
     private bool _onceTriggerSound;
+    // A bool so the inn ends only once
+    private bool _innOver;
 
     // Card animation
     private Vector2 _originalPosition;
@@ -70,6 +72,7 @@ public class InnWindow : GenericWindow
 		_time = 0f;
 		_onceTrigger = false;
         _onceTriggerSound = false;
+        _innOver = false;
         _chooseMade = false;
         // Fake coil
         INNCoil.SetActive(true);
@@ -130,8 +133,8 @@ public class InnWindow : GenericWindow
             UpdatePlayerStats();
             _time += Time.deltaTime;
             // Timeline after the choice, in seconds: 0–2 intro message, 2–4 cards slide down with
-            // the leave message, 4–6 replacement once, 6–6.5 join message, 6.5–8 hold, 8–9 fade
-            // out, then the callback.
+            // the leave message, 4–6 replacement once as the cards slide back, 6–6.5 join message,
+            // 6.5–8 hold, 8–9 fade out, then the callback.
             if (_time < 2f) // Transition before message appears
 			{
                 DisplayMessage("An INN over here !");                
@@ -176,13 +179,13 @@ public class InnWindow : GenericWindow
                 switch ((int)_chooseIndex)
                 {
                     case 0:
-                        AnimationChangeClass3(false);
+                        AnimationChangeClass3(true);
                         break;
                     case 1:
-                        AnimationChangeClass2(false);
+                        AnimationChangeClass2(true);
                         break;
                     case 2:
-                        AnimationChangeClass(false);
+                        AnimationChangeClass(true);
                         break;
                 }
 
@@ -215,9 +218,10 @@ public class InnWindow : GenericWindow
 			{
                 GameFcts.Transition(false);
 			}
-			else
+			else if (!_innOver)
 			{
 				// Data.OnEvent is cleared as the inn ends.
+				_innOver = true;
 				StartCoroutine(OnInnOver());
                 FindObjectOfType<AudioManager>().FadeOutINN();
                 Data.OnEvent = false;

@@ -55,7 +55,7 @@ public class MessageWindow : GenericWindow
             }
         }
         // Other screens read this each frame to know whether a message is still on screen.
-        Data.MessageDisplayed = !_closing;
+        Data.MessageDisplayed = _closing;
 
     }
 }

@@ -35,9 +35,9 @@ public static class SaveLoad
     public static void Save()
     {
         var bf = new BinaryFormatter();
-        // File.Create truncates any earlier save; an exception before Close leaves a partial file
-        // and an open handle.
-        var file = File.Create(Application.persistentDataPath + "/savedGames.gd");
+        // File.Create truncates any earlier save; an exception before Close leaves a partial file,
+        // and the using closes its handle.
+        using var file = File.Create(Application.persistentDataPath + "/savedGames.gd");
         
         bf.Serialize(file, Data.Level);
         bf.Serialize(file, Data.SerializablePlayerTemplate);
@@ -66,7 +66,7 @@ public static class SaveLoad
             
         // The binder restricts deserialization to AllowedTypes.
         var bf = new BinaryFormatter { Binder = new SaveBinder() };
-        var file = File.Open(Application.persistentDataPath + "/savedGames.gd", FileMode.Open);
+        using var file = File.Open(Application.persistentDataPath + "/savedGames.gd", FileMode.Open);
 
         // Each cast must match the type written at the same position in Save, or it throws
         // InvalidCastException.

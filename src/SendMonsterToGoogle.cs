@@ -45,10 +45,14 @@ public class SendMonsterToGoogle: MonoBehaviour
 
     /// <summary>
     /// Gold is taken and saved before the post starts, so the cost is kept even if sending fails;
-    /// nothing here checks the balance, which can go negative.
+    /// with less than the price nothing is sent.
     /// </summary>
     public void Send()
     {
+        if (Data.Golds < 10000)
+        {
+            return;
+        }
         Data.Golds -= 10000;
         SaveLoad.Save();
         

@@ -13,8 +13,9 @@ public class ShakeManager : MonoBehaviour
     private float _strength;
     private float _timeElapsed;
     private Vector2 _originalPosition;
+    private Vector2 _originalPositionJump;
     /// <summary>
-    /// Sway keeps a rotation while Shake and Jump share one saved position.
+    /// Sway keeps a rotation while Shake and Jump each keep a saved position.
     /// </summary>
     private Quaternion _originalRotation;
     private bool _shake;
@@ -34,7 +35,7 @@ public class ShakeManager : MonoBehaviour
     public void Jump(RectTransform target, float time = 1f, float strength = 3f)
     {
         _targetJump = target;
-        _originalPosition = _targetJump.anchoredPosition;
+        _originalPositionJump = _targetJump.anchoredPosition;
         _duration = time;
         _strength = strength;
         _timeElapsed = 0f;
@@ -60,7 +61,7 @@ public class ShakeManager : MonoBehaviour
 
     private void RevertJump()
     {
-        _targetJump.anchoredPosition = _originalPosition;
+        _targetJump.anchoredPosition = _originalPositionJump;
         _jump = false;
         _targetJump = null;
     }
@@ -86,7 +87,6 @@ public class ShakeManager : MonoBehaviour
                 float y = Random.Range(-_strength, _strength) + _originalPosition.y;
 
                 _target.anchoredPosition = new Vector2(x, y);
-                _timeElapsed += Time.deltaTime;
             }
             else
             {
@@ -100,10 +100,9 @@ public class ShakeManager : MonoBehaviour
             {
                 // With strength 3 and 0.4 seconds elapsed, PingPong(4, 3) gives an upward offset
                 // of 2; the offset stays between 0 and strength.
-                float y = Mathf.PingPong(_timeElapsed * 10, _strength) + _originalPosition.y;
+                float y = Mathf.PingPong(_timeElapsed * 10, _strength) + _originalPositionJump.y;
 
-                _targetJump.anchoredPosition = new Vector2(_originalPosition.x, y);
-                _timeElapsed += Time.deltaTime;
+                _targetJump.anchoredPosition = new Vector2(_originalPositionJump.x, y);
             }
             else
             {
@@ -121,12 +120,14 @@ public class ShakeManager : MonoBehaviour
                 // Rotate adds z degrees every frame, so the tilt builds up from the current
                 // rotation.
                 _targetSway.transform.Rotate(0, 0, z);
-                _timeElapsed += Time.deltaTime;
             }
             else
             {
                 RevertSway();
             }
         }
+
+        // The shared timer advances once a frame, however many effects run.
+        _timeElapsed += Time.deltaTime;
     }
 }

@@ -14,6 +14,7 @@ public class TrapWindow : GenericWindow
     private float _timeUp;
 
     private bool _tgOne;
+    private bool _trapOver;
 
     public GameObject MysteryCoil;
 
@@ -39,6 +40,7 @@ public class TrapWindow : GenericWindow
         GameFcts.CardInteraction(false);
         FindObjectOfType<AudioManager>().Play("WAITING");
         _tgOne = false;
+        _trapOver = false;
         _time = 0;
         _timeUp = 0;
     }
@@ -73,10 +75,10 @@ public class TrapWindow : GenericWindow
             {
                 GameFcts.Transition(false);
             }
-            else
+            else if (!_trapOver)
             {
-                // This branch runs on every frame after six seconds, so OnTrapOver is started
-                // again each frame until the window is left.
+                // Runs once, on the first frame after six seconds.
+                _trapOver = true;
                 GameFcts.CheckBoolArray(Data.Team, out _allPlayersDead);
                 StartCoroutine(OnTrapOver());
                 FindObjectOfType<AudioManager>().FadeOutTrap();

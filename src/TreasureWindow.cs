@@ -14,6 +14,7 @@ public class TreasureWindow : GenericWindow
     private bool _tgOne;
     private bool _tgTwo;
     private bool _tgThree;
+    private bool _treasureOver;
 
     public GameObject MysteryCoil;
 
@@ -37,6 +38,7 @@ public class TreasureWindow : GenericWindow
         _tgOne = false;
         _tgTwo = false;
         _tgThree = false;
+        _treasureOver = false;
         _time = 0;
         _timeUp = 0;
     }
@@ -79,9 +81,10 @@ public class TreasureWindow : GenericWindow
             {
                 GameFcts.Transition(false);
             }
-            else
+            else if (!_treasureOver)
             {
-                // Runs on every frame after six seconds.
+                // Runs once, on the first frame after six seconds.
+                _treasureOver = true;
                 StartCoroutine(OnTreasureOver());
                 FindObjectOfType<AudioManager>().FadeOutTreasure();
                 Data.OnEvent = false;

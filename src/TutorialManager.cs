@@ -113,7 +113,7 @@ public class TutorialManager : MonoBehaviour
         NBWantedPostion = NextButton.GetComponent<RectTransform>().localPosition;
         NBWantedWidthHeight = NextButton.GetComponent<RectTransform>().sizeDelta;
         FingerWantedPosition = Finger.GetComponent<RectTransform>().localPosition;
-        FingerRotationZ = Finger.GetComponent<RectTransform>().rotation.z;
+        FingerRotationZ = Finger.GetComponent<RectTransform>().rotation.eulerAngles.z;
 
         CardTutorial.SetActive(false);
         // Any phase arrays assigned in the Inspector are replaced. Phases are the direct children
@@ -802,6 +802,7 @@ public class TutorialManager : MonoBehaviour
             {
                 NextButton.gameObject.SetActive(false);
                 Finger.SetActive(false);
+                FingerActive = false;
                 LevelTutorial.SetActive(false);
                 Data.TutorialIndex[2] = false;
                 wantedPosition = new Vector2(0, 200f);
@@ -824,6 +825,7 @@ public class TutorialManager : MonoBehaviour
             {
                 NextButton.gameObject.SetActive(false);
                 Finger.SetActive(false);
+                FingerActive = false;
                 BattleTutorial.SetActive(false);
                 Data.TutorialIndex[3] = false;
                 // The battle, options, bestiary and customize tutorials each mark their own
@@ -852,6 +854,7 @@ public class TutorialManager : MonoBehaviour
             {
                 NextButton.gameObject.SetActive(false);
                 Finger.SetActive(false);
+                FingerActive = false;
                 InnTutorial.SetActive(false);
                 Data.TutorialIndex[4] = false;
                 wantedPosition = new Vector2(0, 200f);
@@ -874,6 +877,7 @@ public class TutorialManager : MonoBehaviour
             {
                 NextButton.gameObject.SetActive(false);
                 Finger.SetActive(false);
+                FingerActive = false;
                 MysteryTutorial.SetActive(false);
                 Data.TutorialIndex[5] = false;
                 wantedPosition = new Vector2(0, 200f);
@@ -896,6 +900,7 @@ public class TutorialManager : MonoBehaviour
             {
                 NextButton.gameObject.SetActive(false);
                 Finger.SetActive(false);
+                FingerActive = false;
                 OptionsTutorial.SetActive(false);
                 Data.TutorialIndex[6] = false;
                 Data.TutorialPassed[1] = true;

@@ -16,6 +16,7 @@ public class RunTests
         GameScene game = Run.Tutorial();
         Assert.False(Data.TutorialIndex[1] || Data.TutorialIndex[2]);
         Assert.Null(GameScene.Find("NextButton"));
+        Assert.Null(GameScene.Find("Finger"));
         game.Click("Launch");
         Assert.True(Run.Until(game, () => Data.TutorialIndex[3]));
         GameObject phases = GameScene.Find("BattleTutorial");
@@ -27,6 +28,8 @@ public class RunTests
         game.Click("NextButton");
         Assert.False(Data.TutorialIndex[3]);
         Assert.True(Data.TutorialPassed[(int)Tutorial.BattleTutorial]);
+        game.Step();
+        Assert.Null(GameScene.Find("Finger"));
     }
 
     [Fact]
@@ -139,6 +142,8 @@ public class RunTests
             game.Click("Launch");
             Assert.True(Run.Until(game, () => Run.Open(game, Windows.InnWindow)));
             Run.Next(game);
+            game.Step();
+            Assert.Null(GameScene.Find("Finger"));
             Data.Golds = price - 1;
             if (price > 0)
             {
@@ -148,9 +153,12 @@ public class RunTests
             }
             Data.Golds = price;
             Actor[] before = Data.Team.ToArray();
+            Vector2[] places = Enumerable.Range(0, 3).Select(i => ((RectTransform)GameScene.Find("Card_" + i).transform).anchoredPosition).ToArray();
             foreach (Actor hero in Data.Team) hero.health = 1;
             game.Click(bed);
-            game.Wait(9.5f);
+            game.Wait(5.9f);
+            Assert.All(Enumerable.Range(0, 3), i => Assert.InRange(((RectTransform)GameScene.Find("Card_" + i).transform).anchoredPosition.y, places[i].y - 0.5f, places[i].y + 0.5f));
+            game.Wait(3.6f);
             Assert.False(Run.Open(game, Windows.InnWindow));
             Assert.Equal(0, Data.Golds);
             Assert.Equal(replaced, Enumerable.Range(0, 3).Count(i => !ReferenceEquals(before[i], Data.Team[i])));
@@ -176,11 +184,16 @@ public class RunTests
         game.Click("Launch");
         Assert.True(Run.Until(game, () => Run.Open(game, Windows.TreasureWindow)));
         Run.Next(game);
+        game.Step();
+        Assert.Null(GameScene.Find("Finger"));
         int[] attack = Data.Team.Select(h => h.attack).ToArray();
         int[] maxHealth = Data.Team.Select(h => h.maxHealth).ToArray();
         int golds = Data.Golds;
         game.Click("Chest");
-        game.Wait(6.5f);
+        game.Wait(1);
+        Assert.True(Data.MessageDisplayed);
+        game.Wait(5.5f);
+        Assert.False(Data.MessageDisplayed);
         Assert.Equal(attack.Select(a => a + 2), Data.Team.Select(h => h.attack));
         Assert.Equal(maxHealth.Select(a => a + 2), Data.Team.Select(h => h.maxHealth));
         Assert.Equal(golds + 2, Data.Golds);
@@ -253,5 +266,17 @@ public class RunTests
         Assert.Equal(0, texts.childCount);
         Assert.Equal(0, effects.childCount);
         Assert.Equal(rest, ((RectTransform)hero.g0.transform.parent).anchoredPosition);
+
+        // A jump that starts while another element shakes leaves the shaken one where it stood.
+        ShakeManager shakes = new GameObject("Shakes").AddComponent<ShakeManager>();
+        var shaken = (RectTransform)new GameObject("Shaken").transform;
+        var jumper = (RectTransform)new GameObject("Jumper").transform;
+        jumper.anchoredPosition = new Vector2(0, 40);
+        shakes.Shake(shaken);
+        game.Step();
+        shakes.Jump(jumper);
+        game.Wait(1.5f);
+        Assert.Equal(new Vector2(0, 0), shaken.anchoredPosition);
+        Assert.Equal(new Vector2(0, 40), jumper.anchoredPosition);
     }
 }

@@ -84,6 +84,22 @@ namespace UnityEngine
 
         public static Quaternion Inverse(Quaternion q) { return new Quaternion(-q.x, -q.y, -q.z, q.w); }
 
+        /// <summary>
+        /// The degrees, 0 to 360, that Euler takes to give this rotation.
+        /// </summary>
+        public Vector3 eulerAngles
+        {
+            get
+            {
+                double ex = Math.Asin(Math.Max(-1, Math.Min(1, 2 * (w * x - y * z))));
+                double ey = Math.Atan2(2 * (w * y + x * z), 1 - 2 * (x * x + y * y));
+                double ez = Math.Atan2(2 * (w * z + x * y), 1 - 2 * (x * x + z * z));
+                return new Vector3(Degrees(ex), Degrees(ey), Degrees(ez));
+            }
+        }
+
+        private static float Degrees(double radians) { return (float)((radians * 180 / Math.PI + 360) % 360); }
+
         public static Quaternion operator *(Quaternion a, Quaternion b)
         {
             return new Quaternion(
