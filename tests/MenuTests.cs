@@ -238,7 +238,6 @@ public class MenuTests
         Assert.Equal("Button_Up", Play.Find<Image>("OpenClose").sprite.name);
         Assert.True(Data.TutorialIndex[6]);
         Run.Next(game);
-        game.Step();
         Assert.Null(GameScene.Find("Finger"));
         Assert.True(Data.TutorialPassed[1]);
         Assert.True(((RectTransform)GameScene.Find("Options").transform).anchoredPosition.y < 1);

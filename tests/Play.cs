@@ -118,11 +118,12 @@ public static class Run
         return Play.Start(saveFolder, formUrl: formUrl);
     }
 
-    // Walks a tutorial that is showing, or about to show, to its end.
+    // Walks a tutorial that is showing, or about to show, to its end, and runs the frame after it.
     public static void Next(GameScene game)
     {
         game.Wait(0.5f);
         while (game.Click("NextButton")) { }
+        game.Step();
     }
 
     public static bool Open(GameScene game, Windows window)

@@ -142,7 +142,6 @@ public class RunTests
             game.Click("Launch");
             Assert.True(Run.Until(game, () => Run.Open(game, Windows.InnWindow)));
             Run.Next(game);
-            game.Step();
             Assert.Null(GameScene.Find("Finger"));
             Data.Golds = price - 1;
             if (price > 0)
@@ -184,7 +183,6 @@ public class RunTests
         game.Click("Launch");
         Assert.True(Run.Until(game, () => Run.Open(game, Windows.TreasureWindow)));
         Run.Next(game);
-        game.Step();
         Assert.Null(GameScene.Find("Finger"));
         int[] attack = Data.Team.Select(h => h.attack).ToArray();
         int[] maxHealth = Data.Team.Select(h => h.maxHealth).ToArray();
