@@ -438,7 +438,7 @@ public class BattleWindow : GenericWindow // Attached to: Window Battle -> Butto
 
 	private static void DisplayMessage(string text)
 	{
-		if (manager.Open(8, false) is MessageWindow messageWindow) messageWindow.text = text;
+		if (manager.Open((int)Windows.MessageWindow - 1, false) is MessageWindow messageWindow) messageWindow.text = text;
 	}
 
 	private void ResetTurn(Actor[] users, Actor[] targets)//attackReset

@@ -268,7 +268,7 @@ public class LevelWindow : GenericWindow
         else
         {
             _onLaunch = false;
-            ((GameWindow)manager.GetWindow(2)).StartMap();
+            ((GameWindow)manager.GetWindow((int)Windows.GameWindow - 1)).StartMap();
         }
 
     }
@@ -283,12 +283,12 @@ public class LevelWindow : GenericWindow
     
     private static void UpdatePlayerStats()
     {
-        ((StatsWindow)manager.GetWindow(7)).UpdateStats();
+        ((StatsWindow)manager.GetWindow((int)Windows.StatsWindow - 1)).UpdateStats();
     }
 
     private static void DisplayMessage(string text)
     {
-        MessageWindow messageWindow = manager.Open(8, false) as MessageWindow;
+        MessageWindow messageWindow = manager.Open((int)Windows.MessageWindow - 1, false) as MessageWindow;
         if (messageWindow != null) messageWindow.text = text;
     }
 

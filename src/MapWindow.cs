@@ -171,21 +171,21 @@ public class MapWindow : GenericWindow
             Reset();
             GameObject gObject = GameObject.Find("MapWindow");
             gObject.SetActive(false);
-            ((GameWindow)manager.GetWindow(2)).StartLevel();
+            ((GameWindow)manager.GetWindow((int)Windows.GameWindow - 1)).StartLevel();
         }
         else
         {
             switch (Data.Hand[_eventsCount].name)
             {
                 case "Inn":
-                    ((GameWindow)manager.GetWindow(2)).StartInn();
+                    ((GameWindow)manager.GetWindow((int)Windows.GameWindow - 1)).StartInn();
                     break;
                 case "Boss":
-                    ((GameWindow)manager.GetWindow(2)).StartBattle(true, Data.TutorialIndex[0]);
+                    ((GameWindow)manager.GetWindow((int)Windows.GameWindow - 1)).StartBattle(true, Data.TutorialIndex[0]);
                     DisplayMessage("A Boss appeared !");
                     break;
                 case "Battle":
-                    ((GameWindow)manager.GetWindow(2)).StartBattle(false, Data.TutorialIndex[0]);
+                    ((GameWindow)manager.GetWindow((int)Windows.GameWindow - 1)).StartBattle(false, Data.TutorialIndex[0]);
                     DisplayMessage("A Battle started !");
                     break;
 
@@ -197,10 +197,10 @@ public class MapWindow : GenericWindow
                     switch (trapIndex)
                     {
                         case 0:
-                            ((GameWindow)manager.GetWindow(2)).StartTrap();
+                            ((GameWindow)manager.GetWindow((int)Windows.GameWindow - 1)).StartTrap();
                             break;
                         case 1:
-                            ((GameWindow)manager.GetWindow(2)).StartTreasure();
+                            ((GameWindow)manager.GetWindow((int)Windows.GameWindow - 1)).StartTreasure();
                             break;
                     }
                     break;
@@ -214,7 +214,7 @@ public class MapWindow : GenericWindow
 
     private void DisplayMessage(string text)
     {
-        MessageWindow messageWindow = manager.Open(8, false) as MessageWindow;
+        MessageWindow messageWindow = manager.Open((int)Windows.MessageWindow - 1, false) as MessageWindow;
         messageWindow.text = text;
     }
 

@@ -138,7 +138,7 @@ public class StartWindow : GenericWindow {
             }
             else
             {
-                OnNextWindow(2);
+                OnNextWindow((int)Windows.GameWindow - 1);
             }
         }
         else if (bestiary)
@@ -151,7 +151,7 @@ public class StartWindow : GenericWindow {
             }
             else
             {
-                OnNextWindow(1);
+                OnNextWindow((int)Windows.HFWindow - 1);
             }
         }
         else if (customize)
@@ -164,7 +164,7 @@ public class StartWindow : GenericWindow {
             }
             else
             {
-                OnNextWindow(12);
+                OnNextWindow((int)Windows.CustomizeWindow - 1);
             }
         }
         else
