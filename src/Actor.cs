@@ -35,7 +35,7 @@ public class Actor : ScriptableObject
 		// Load a prefab with the ShakeMagager as a component into a gameobject
 		this.shakeManagerPrefab = Resources.Load("Prefabs/Managers/ShakeManager", typeof(GameObject)) as GameObject;
 		// Instantiate the Gameobject into a clone
-		this.shakeManagerClone = Object.Instantiate(shakeManagerPrefab, Vector3.zero, Quaternion.identity) as GameObject;
+		this.shakeManagerClone = Object.Instantiate(shakeManagerPrefab, Vector3.zero, Quaternion.identity);
 	}
 
 	public bool alive

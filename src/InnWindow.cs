@@ -150,7 +150,7 @@ public class InnWindow : GenericWindow
                 _onceTriggerSound = true;
                 // 0 replaces all three heroes (rng, rng2, rng3), 1 replaces rng and rng2, and 2
                 // replaces only rng.
-                switch ((int)_chooseIndex)
+                switch (_chooseIndex)
                 {
                     case 0:
                         AnimationChangeClass3(false);
@@ -176,7 +176,7 @@ public class InnWindow : GenericWindow
                 }
 				_onceTrigger = true;
                 _onceTriggerSound = false;
-                switch ((int)_chooseIndex)
+                switch (_chooseIndex)
                 {
                     case 0:
                         AnimationChangeClass3(true);
@@ -197,7 +197,7 @@ public class InnWindow : GenericWindow
                     FindObjectOfType<AudioManager>().Play("FootStep_In");
                 }
                 _onceTriggerSound = true;
-                switch ((int)_chooseIndex)
+                switch (_chooseIndex)
                 {
                     case 0:
                         DisplayMessage("<color=#" + ColorUtility.ToHtmlStringRGBA(Data.Team[rng].color) + ">" + Data.Team[rng].name + "</color>, <color=#" + ColorUtility.ToHtmlStringRGBA(Data.Team[rng2].color) + ">" + Data.Team[rng2].name + "</color> and <color=#" + ColorUtility.ToHtmlStringRGBA(Data.Team[rng3].color) + ">" + Data.Team[rng3].name + "</color> join the adventure !");
@@ -296,7 +296,7 @@ public class InnWindow : GenericWindow
         }
 
         // Choices 0 and 1 also replace slot rng2.
-        if ((int) _chooseIndex < 2)
+        if (_chooseIndex < 2)
         {
             newRNG2 = Random.Range(0, GameObject.Find("Canvas").GetComponent<Templates>().playerTemplate.Length);
             Data.Team[rng2] = GameObject.Find("Canvas").GetComponent<Templates>().playerTemplate[newRNG2].Clone<Actor>();
@@ -318,7 +318,7 @@ public class InnWindow : GenericWindow
         }
 
         // Only choice 0 replaces slot rng3.
-        if ((int) _chooseIndex < 1)
+        if (_chooseIndex < 1)
         {
             newRNG3 = Random.Range(0, GameObject.Find("Canvas").GetComponent<Templates>().playerTemplate.Length);
             Data.Team[rng3] = GameObject.Find("Canvas").GetComponent<Templates>().playerTemplate[newRNG3].Clone<Actor>();
@@ -347,7 +347,7 @@ public class InnWindow : GenericWindow
 
 		StatsWindow statsWindow = (StatsWindow)manager.GetWindow((int)Windows.StatsWindow - 1);
 		statsWindow.UpdateStats();
-        if ((int)_chooseIndex == 0)
+        if (_chooseIndex == 0)
         {
             DisplayMessage("A new group of heroes has entered the INN !");
         }

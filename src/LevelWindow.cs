@@ -188,9 +188,9 @@ public class LevelWindow : GenericWindow
         GameObject newGameObject = _eventsPrefab[randomIndex];
 
         // The prefab index is stored per slot so a continued game can rebuild the same hand.
-        Data.SerializableHand[indexForHandSave] = (int)randomIndex;
+        Data.SerializableHand[indexForHandSave] = randomIndex;
         
-        GameObject gameObject = Instantiate(newGameObject, Vector3.zero, Quaternion.identity) as GameObject;
+        GameObject gameObject = Instantiate(newGameObject, Vector3.zero, Quaternion.identity);
         // The clone keeps the prefab name because MapWindow picks the event by card name.
         gameObject.name = newGameObject.name;
         gameObject.transform.SetParent(parent.transform);
@@ -206,7 +206,7 @@ public class LevelWindow : GenericWindow
         // length.
         GameObject newGameObject = _eventsPrefab[index];
 
-        GameObject gameObject = Instantiate(newGameObject, Vector3.zero, Quaternion.identity) as GameObject;
+        GameObject gameObject = Instantiate(newGameObject, Vector3.zero, Quaternion.identity);
         gameObject.name = newGameObject.name;
         gameObject.transform.SetParent(parent.transform);
         gameObject.transform.localScale = Vector3.one;

@@ -61,7 +61,7 @@ public class MapWindow : GenericWindow
 		// match it.
 		foreach (Transform t in Data.Hand)
 		{
-			Transform clone = Instantiate(t, Vector3.zero, Quaternion.identity) as Transform;
+			Transform clone = Instantiate(t, Vector3.zero, Quaternion.identity);
 			clone.name = t.name;
 			clone.transform.SetParent(Hand.transform);
 			clone.transform.localScale = Vector3.one;
