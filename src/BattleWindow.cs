@@ -386,7 +386,7 @@ public class BattleWindow : GenericWindow // Attached to: Window Battle -> Butto
 
 				// The bound is exclusive, so any hero can be picked. Boss wins give 2 levels,
 				// minion wins give 1.
-				int rng = Random.Range(0, Data.Team.Length); ;
+				int rng = Random.Range(0, Data.Team.Length);
 				Data.Team[rng].IncreaseLevel(2, 3f, true);
 				string sClass = $"<color=#{ColorUtility.ToHtmlStringRGB(Data.Team[rng].color)}>{Data.Team[rng].name}</color>";
 				DisplayMessage($"{sClass} gained <color=orange>2 LVL</color> !");

@@ -101,9 +101,8 @@ public class GameOverWindow : GenericWindow // Attached :: Canvas -> Windows -> 
 				if (Data.BestScore == string.Empty) Data.BestScore = Data.LastScore;
 				// Parses the first number, the "LVL n" level that BattleWindow writes at the start
 				// of the score, and keeps whichever run reached the higher level.
-				string one = Regex.Match(Data.BestScore, @"\d+").Value;
-				int bes = int.Parse(one);
-				if (Data.Level > bes) Data.BestScore = Data.LastScore;
+				int bestLevel = int.Parse(Regex.Match(Data.BestScore, @"\d+").Value);
+				if (Data.Level > bestLevel) Data.BestScore = Data.LastScore;
 				if (Data.TutorialIndex[0]) SaveLoad.Save();
 				bestRunScore.text = Data.BestScore;
 				break;

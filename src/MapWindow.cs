@@ -169,8 +169,7 @@ public class MapWindow : GenericWindow
             _eventsCount = 0;
             Data.TutorialIndex[0] = true;
             Reset();
-            GameObject gObject = GameObject.Find("MapWindow");
-            gObject.SetActive(false);
+            GameObject.Find("MapWindow").SetActive(false);
             ((GameWindow)manager.GetWindow((int)Windows.GameWindow - 1)).StartLevel();
         }
         else
