@@ -32,7 +32,7 @@ public class Actor : ScriptableObject
 	{
 		// We initialize the floating text manager
 		AnimatedTextController.Initialize();
-		// Load a prefab with the ShakeMagager as a component into a gameobject
+		// Load a prefab with the ShakeManager as a component into a gameobject
 		this.shakeManagerPrefab = Resources.Load("Prefabs/Managers/ShakeManager", typeof(GameObject)) as GameObject;
 		// Instantiate the Gameobject into a clone
 		this.shakeManagerClone = Object.Instantiate(shakeManagerPrefab, Vector3.zero, Quaternion.identity);

@@ -73,15 +73,15 @@ public class AttackBattleAction : GenericBattleAction
 	/// </summary>
 	private void Monotarget(Actor user, Actor[] targets, string methodName, int value)
 	{
-		bool[] __isDead = new bool[targets.Length];
+		bool[] isDead = new bool[targets.Length];
 		int j = 0;
 		foreach (Actor member in targets)
 		{
-			__isDead[j] = !member.alive;
+			isDead[j] = !member.alive;
 			j++;
 		}
 		// Without this early return the retry loop below would never end on an all-dead team.
-		if (GameFcts.AreAllTrue(__isDead)) { return; }
+		if (GameFcts.AreAllTrue(isDead)) { return; }
 
 		// Int Range excludes the maximum, so i is always a valid index.
 		int i = UnityEngine.Random.Range(0, targets.Length);
@@ -267,20 +267,19 @@ public class AttackBattleAction : GenericBattleAction
 	{
 		_taunt = "Woof woof !";
 		Data.LastSpellName = System.Reflection.MethodInfo.GetCurrentMethod().Name;
-		// Counts living enemies despite the name, so damage is attack times living enemies, e.g. 3
-		// alive and attack 5 give 15.
-		int __numberDead = otherTeam.Count(o => o.alive);
-		int __damage = user.attack * __numberDead;
-		Monotarget(user, otherTeam, "DecreaseHealth", __damage);
+		// Damage is attack times living enemies, e.g. 3 alive and attack 5 give 15.
+		int numberAlive = otherTeam.Count(o => o.alive);
+		int damage = user.attack * numberAlive;
+		Monotarget(user, otherTeam, "DecreaseHealth", damage);
 	}
 	public void Revenge(Actor user, Actor[] userTeam, Actor[] otherTeam)
 	{
 		_taunt = "Grrrrroaaar !";
 		Data.LastSpellName = System.Reflection.MethodInfo.GetCurrentMethod().Name;
-		int __numberDead = userTeam.Count(u => !u.alive);
+		int numberDead = userTeam.Count(u => !u.alive);
 		// Attack plus attack per fallen ally: attack 6 with 2 dead gives 18.
-		int __damage = user.attack + (user.attack * __numberDead);
-		Monotarget(user, otherTeam, "DecreaseHealth", __damage);
+		int damage = user.attack + (user.attack * numberDead);
+		Monotarget(user, otherTeam, "DecreaseHealth", damage);
 	}
 	public void Fireball(Actor user, Actor[] userTeam, Actor[] otherTeam)
 	{

@@ -113,8 +113,8 @@ public class LevelWindow : GenericWindow
             {
                 // Random.Range with ints excludes the upper bound, so level 3 gives 2 slots, and
                 // from level 6 on it gives 2 to 5 slots.
-                int whileInt = (Data.Level < 7) ? Data.Level : 6;
-                Data.NumberOfSlots = UnityEngine.Random.Range(2, whileInt);
+                int slotLimit = (Data.Level < 7) ? Data.Level : 6;
+                Data.NumberOfSlots = UnityEngine.Random.Range(2, slotLimit);
             }
         }
         else

@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 public class Mute : MonoBehaviour
 {
-    private bool actionClicked;
+    private bool muted;
 
     // Start is called before the first frame update
     void Start()
@@ -20,9 +20,9 @@ public class Mute : MonoBehaviour
     public void OnMuteClicked()
     {
         // Flipped before the sprite is chosen, so the first click shows SoundOff.
-        actionClicked = !actionClicked;
+        muted = !muted;
         // This icon follows only clicks on this button.
         FindObjectOfType<AudioManager>().Mute();
-        GameObject.Find("MuteButton").GetComponent<Image>().sprite = Resources.Load<Sprite>((actionClicked) ? "Artwork/OptionsButtons/Button_SoundOff" : "Artwork/OptionsButtons/Button_SoundOn");
+        GameObject.Find("MuteButton").GetComponent<Image>().sprite = Resources.Load<Sprite>((muted) ? "Artwork/OptionsButtons/Button_SoundOff" : "Artwork/OptionsButtons/Button_SoundOn");
     }
 }

@@ -6,14 +6,14 @@ public class Repeat : MonoBehaviour
     public GameObject BattleWindow;
 
     private Vector2 basePosition;
-    private Vector2 hideposition;
+    private Vector2 deployedPosition;
     private bool deployed;
 
     void Start()
     {
         basePosition = gameObject.GetComponent<RectTransform>().anchoredPosition;
         // Keeps y and moves x to 0; the button slides here when deployed.
-        hideposition = new Vector3(0, basePosition.y);
+        deployedPosition = new Vector3(0, basePosition.y);
     }
 
     void Update()
@@ -34,6 +34,6 @@ public class Repeat : MonoBehaviour
             GetComponent<Image>().color = new Color32(212, 93, 93, 255);
         }
 
-        gameObject.GetComponent<RectTransform>().anchoredPosition3D = Vector3.Lerp(gameObject.GetComponent<RectTransform>().anchoredPosition3D, (deployed) ? hideposition : basePosition, 10.0f * Time.deltaTime);
+        gameObject.GetComponent<RectTransform>().anchoredPosition3D = Vector3.Lerp(gameObject.GetComponent<RectTransform>().anchoredPosition3D, (deployed) ? deployedPosition : basePosition, 10.0f * Time.deltaTime);
     }
 }

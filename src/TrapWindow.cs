@@ -13,7 +13,7 @@ public class TrapWindow : GenericWindow
     private float _time;
     private float _timeUp;
 
-    private bool _tgOne;
+    private bool _damageDealt;
     private bool _trapOver;
 
     public GameObject MysteryCoil;
@@ -39,7 +39,7 @@ public class TrapWindow : GenericWindow
         rng = Random.Range(0, 3);
         GameFcts.CardInteraction(false);
         FindObjectOfType<AudioManager>().Play("WAITING");
-        _tgOne = false;
+        _damageDealt = false;
         _trapOver = false;
         _time = 0;
         _timeUp = 0;
@@ -110,18 +110,19 @@ public class TrapWindow : GenericWindow
     private static void DisplayMessage(string text)
     {
         // Window indices are the enum value minus one, because the enum begins with None.
-        var b = manager.Open((int)Windows.MessageWindow - 1, false) as MessageWindow;
-        if (b != null) b.text = text;
+        var messageWindow = manager.Open((int)Windows.MessageWindow - 1, false) as MessageWindow;
+        if (messageWindow != null) messageWindow.text = text;
     }
 
     private static void UpdatePlayerStats()
     {
-        var b = (StatsWindow)manager.GetWindow((int)Windows.StatsWindow - 1);
-        b.UpdateStats();
+        var statsWindow = (StatsWindow)manager.GetWindow((int)Windows.StatsWindow - 1);
+        statsWindow.UpdateStats();
     }
 
     /// <summary>
-    /// Damage is dealt only once, guarded by _tgOne, during the first two seconds of this phase.
+    /// Damage is dealt only once, guarded by _damageDealt, during the first two seconds of this
+    /// phase.
     /// </summary>
     private void TRAP()
     {
@@ -132,7 +133,7 @@ public class TrapWindow : GenericWindow
         // With a game level of 10, the roll falls in 5-15 and is truncated, so each companion
         // loses between 5 and 14 HP.
         rng = Random.Range(Data.Level / 2f, Data.Level * 1.5f);
-        if (!_tgOne)
+        if (!_damageDealt)
         {
             foreach (var team in Data.Team)
             {
@@ -144,7 +145,7 @@ public class TrapWindow : GenericWindow
             DisplayMessage("Your companions have lost <color=red>" + (int)rng + "</color> HP !");
         }
 
-        _tgOne = true;
+        _damageDealt = true;
     }
 
     /// <summary>

@@ -11,9 +11,9 @@ public class TreasureWindow : GenericWindow
     private float _time;
     private float _timeUp;
 
-    private bool _tgOne;
-    private bool _tgTwo;
-    private bool _tgThree;
+    private bool _attackGiven;
+    private bool _healthGiven;
+    private bool _goldGiven;
     private bool _treasureOver;
 
     public GameObject MysteryCoil;
@@ -35,9 +35,9 @@ public class TreasureWindow : GenericWindow
             Data.TutorialIndex[5] = true;
         GameFcts.CardInteraction(false);
         FindObjectOfType<AudioManager>().Play("WAITING");
-        _tgOne = false;
-        _tgTwo = false;
-        _tgThree = false;
+        _attackGiven = false;
+        _healthGiven = false;
+        _goldGiven = false;
         _treasureOver = false;
         _time = 0;
         _timeUp = 0;
@@ -69,12 +69,12 @@ public class TreasureWindow : GenericWindow
             }
             else if (_time < 5f)
             {
-                // _tgThree ensures the gold is added on only one frame.
-                if (!_tgThree)
+                // _goldGiven ensures the gold is added on only one frame.
+                if (!_goldGiven)
                 {
                     Data.Golds += 2;
                     DisplayMessage("Your team gained <color=orange>" + 2 + " G</color> !");
-                    _tgThree = true;
+                    _goldGiven = true;
                 }
             }
             else if (_time < 6f)
@@ -103,14 +103,14 @@ public class TreasureWindow : GenericWindow
 
     private static void DisplayMessage(string text)
     {
-        var b = manager.Open((int)Windows.MessageWindow - 1, false) as MessageWindow;
-        if (b != null) b.text = text;
+        var messageWindow = manager.Open((int)Windows.MessageWindow - 1, false) as MessageWindow;
+        if (messageWindow != null) messageWindow.text = text;
     }
 
     private static void UpdatePlayerStats()
     {
-        var b = (StatsWindow)manager.GetWindow((int)Windows.StatsWindow - 1);
-        b.UpdateStats();
+        var statsWindow = (StatsWindow)manager.GetWindow((int)Windows.StatsWindow - 1);
+        statsWindow.UpdateStats();
     }
 
     /// <summary>
@@ -122,7 +122,7 @@ public class TreasureWindow : GenericWindow
         _timeUp += Time.deltaTime;
         if (_timeUp < 1f)
         {
-            if (!_tgOne)
+            if (!_attackGiven)
             {
                 // Before the tutorial is done the gain is fixed at 2. After it, a game level of 10
                 // gives a gain of 5 to 14.
@@ -139,11 +139,11 @@ public class TreasureWindow : GenericWindow
                 }
             }
 
-            _tgOne = true;
+            _attackGiven = true;
         }
         else if (_timeUp < 2f)
         {
-            if (!_tgTwo)
+            if (!_healthGiven)
             {
                 var rng = tutorialDone ? Random.Range(Data.Level / 2f, Data.Level * 1.5f) : 2;
                 foreach (var team in Data.Team)
@@ -154,7 +154,7 @@ public class TreasureWindow : GenericWindow
                 }
             }
 
-            _tgTwo = true;
+            _healthGiven = true;
         }
     }
 
